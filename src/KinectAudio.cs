@@ -3,6 +3,12 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
+/// What the microphone captures.
+public enum KinectAudioType
+{
+  Raw,
+};  // enum KinectAudioType
+
 /// class KinectAudio
 public sealed class KinectAudio
 {

@@ -3,6 +3,12 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
+/// How Start syncs with the sensor's frames.
+public enum KinectSyncMode
+{
+  Async,
+};  // enum KinectSyncMode
+
 /// class KinectCore
 public sealed class KinectCore
 {

@@ -3,6 +3,14 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
+/// Gender of a body profile.
+public enum KinectGender
+{
+  Unknown,
+  Male,
+  Female,
+};  // enum KinectGender
+
 /// class KinectFitness
 public sealed class KinectFitness
 {

@@ -6,6 +6,12 @@ using System.IO;
  
 namespace UnityEngine
 {
+/// Flags for the skeleton preprocessing before gesture recognition.
+public enum KinectGesturePreprocess
+{
+  None,
+};  // enum KinectGesturePreprocess
+
 /// class KinectGesture
 public sealed class KinectGesture
 {

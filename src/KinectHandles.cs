@@ -3,6 +3,13 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
+/// Global tuning of the hand cursors.
+public struct KinectHandlesTuningParamsGlobal
+{
+  public float Smoothing;
+  public float Sensitivity;
+};  // struct KinectHandlesTuningParamsGlobal
+
 /// class KinectHandles
 public sealed class KinectHandles
 {

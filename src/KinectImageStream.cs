@@ -3,6 +3,20 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
+/// Kind of image stream.
+public enum KinectImageStreamType
+{
+  Color,
+  Depth,
+};  // enum KinectImageStreamType
+
+/// Size of an image stream's frames.
+public enum KinectImageStreamResolution
+{
+  Resolution320x240,
+  Resolution640x480,
+};  // enum KinectImageStreamResolution
+
 public sealed class KinectImageStream
 {
   /// Constructor

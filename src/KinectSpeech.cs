@@ -3,6 +3,12 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
+/// Language of the speech recognizer.
+public enum KinectSpeechLanguage
+{
+  EnglishUS,
+};  // enum KinectSpeechLanguage
+
 /// class KinectSpeech
 public sealed class KinectSpeech
 {

@@ -2,6 +2,11 @@ using System.Runtime.CompilerServices;
  
 namespace UnityEngine
 {
+/// struct KinectSkeletonData
+struct KinectSkeletonData
+{
+};  // struct KinectSkeletonData
+
 /// <summary>
 /// Holds one frame of recorded data; a static copy lives in KinectXstudio.
 /// </summary>

@@ -3,6 +3,13 @@ using System.Runtime.CompilerServices;
  
 namespace UnityEngine
 {
+/// Body type of an avatar.
+public enum X360AvatarBodyType
+{
+  Male,
+  Female,
+};  // enum X360AvatarBodyType
+
 /// class X360Avatars
 public sealed class X360Avatars
 {

@@ -3,6 +3,40 @@ using System.Runtime.CompilerServices;
  
 namespace UnityEngine
 {
+/// Stock animations of the avatar system.
+public enum X360AvatarStockAnim
+{
+  Idle,
+  Wave,
+};  // enum X360AvatarStockAnim
+
+/// Load status of an animation.
+public enum X360AvatarLoadStatus
+{
+  Pending,
+  Loaded,
+};  // enum X360AvatarLoadStatus
+
+/// How an animation cursor plays its animation.
+public enum X360AvatarAnimPlayMode
+{
+  Loop,
+  Once,
+};  // enum X360AvatarAnimPlayMode
+
+/// Shader of a batch of the avatar's mesh.
+public enum X360AvatarBatchShaderType
+{
+  Opaque,
+  AlphaBlend,
+};  // enum X360AvatarBatchShaderType
+
+/// A shader parameter of a batch.
+public struct X360AvatarShaderParam
+{
+  public Vector4 value;
+};  // struct X360AvatarShaderParam
+
 /// class X360AvatarAnimation
 public sealed class X360AvatarAnimation
 {

@@ -383,7 +383,7 @@ static MonoBoolean standin_KinectGesture_Load_INTERNAL( MonoString *visualDbPath
 static void standin_KinectGesture_Start_INTERNAL( uint32_t signature, uint32_t dataSize )
 {
   free( gesture_frame );
-  gesture_frame = calloc( 1, dataSize );
+  gesture_frame = malloc( dataSize );
   gesture_size = dataSize;
   gesture_signature = signature;
   gesture_running = 1;

@@ -243,11 +243,14 @@ static MonoBoolean standin_KinectSpeech_LoadGrammarFile( MonoString *grammarFile
 /* The player says TEXT, which the recognizer hears with a confidence of 1. */
 static void standin_KinectSpeech_Emulate( MonoString *text, uint32_t options )
 {
-  char *phrase = mono_string_to_utf8( text );
   float confidence = 1.0f;
   void *event[] = { NULL }, *spotted[] = { text, &confidence };
+  char *phrase;
   int i;
-  for ( i = 0; speech_enabled && speech_started && confidence >= speech_minimum && i < 8; i++ )
+  if ( !speech_enabled || !speech_started || confidence < speech_minimum )
+    return;
+  phrase = mono_string_to_utf8( text );
+  for ( i = 0; i < 8; i++ )
   {
     if ( grammars[ i ].text && strstr( grammars[ i ].text, phrase ) )
     {
@@ -460,8 +463,9 @@ static MonoBoolean standin_KinectWave_GetGestureOwnerProgress( uint32_t *trackin
 /* ---- KinectHandles ---- */
 
 typedef struct { float smoothing, sensitivity; } StandinTuning;
-static const StandinTuning tuning_default = { 0.5f, 1.0f };
-static StandinTuning tuning = { 0.5f, 1.0f };
+#define TUNING_DEFAULT { 0.5f, 1.0f }
+static const StandinTuning tuning_default = TUNING_DEFAULT;
+static StandinTuning tuning = TUNING_DEFAULT;
 static int handles_started;
 static uint32_t handles_skeleton;
 static float arms[ 2 ][ 8 ];

@@ -154,7 +154,7 @@ public sealed class X360AvatarPose
 /// class X360AvatarAnimCursor
 public sealed class X360AvatarAnimCursor
 {
-  internal IntPtr m_anim;
+  internal X360AvatarAnimation m_animation;
   internal IntPtr m_cursor;
 
   [MethodImpl( MethodImplOptions.InternalCall )]
@@ -182,7 +182,7 @@ public sealed class X360AvatarAnimCursor
   private extern static void Blend_INTERNAL( IntPtr animPtr, IntPtr cursorPtr, IntPtr posePtr, float weight );
 
   /// <summary>
-  /// The cursor copies the animation's raw handle, so the animation object must outlive the cursor.
+  /// The cursor holds the animation object, so the animation outlives the cursor.
   /// </summary>
   public X360AvatarAnimCursor( X360AvatarAnimation animation, float speed, X360AvatarAnimPlayMode playMode )
   {
@@ -191,7 +191,7 @@ public sealed class X360AvatarAnimCursor
       // Thrown before any native allocation, so nothing leaks.
       throw new ArgumentException( "X360AvatarAnimCursor requires a valid animation." );
     }
-    m_anim = animation.Raw;
+    m_animation = animation;
     m_cursor = CreateCursor_INTERNAL( animation.Raw, speed, playMode );
   }  // X360AvatarAnimCursor()
 
@@ -202,16 +202,16 @@ public sealed class X360AvatarAnimCursor
 
   public void Dispose()
   {
-    // Both handles are needed to release the cursor, and both are zeroed afterward.
-    Dispose_INTERNAL( this.m_anim, this.m_cursor );
-    this.m_anim = IntPtr.Zero;
+    // Both handles are needed to release the cursor; the cursor's is zeroed afterward. An animation
+    // finalized first in the same collection, or none when the constructor threw, hands a zero handle.
+    Dispose_INTERNAL( this.m_animation == null ? IntPtr.Zero : this.m_animation.Raw, this.m_cursor );
     this.m_cursor = IntPtr.Zero;
   }  // Dispose()
 
   public void Update( float dT )
   {
     // dT advances the cursor; the speed given at creation is applied natively.
-    Update_INTERNAL( this.m_anim, this.m_cursor, dT );
+    Update_INTERNAL( this.m_animation.Raw, this.m_cursor, dT );
   }  // Update()
 
   public float Time()
@@ -227,7 +227,7 @@ public sealed class X360AvatarAnimCursor
   public void Blend( X360AvatarPose pose, float weight )
   {
     // A null pose throws NullReferenceException here before the native call.
-    X360AvatarAnimCursor.Blend_INTERNAL( this.m_anim, this.m_cursor, pose.Raw, weight );
+    X360AvatarAnimCursor.Blend_INTERNAL( this.m_animation.Raw, this.m_cursor, pose.Raw, weight );
   }  // Blend()
 };  // class X360AvatarAnimCursor
 

@@ -67,6 +67,14 @@ public class X360AvatarsTests
     loop.Update( 1 );
     once.Update( 1 );
     Assert.Equal( new[]{ 0.5f, 2 }, new[]{ loop.Time(), once.Time() } );
+    // A cursor keeps its animation alive when the script drops it; the lambda leaves the animation on no
+    // frame of this method, where the collector could still see it.
+    Func<X360AvatarAnimCursor> create = () => new X360AvatarAnimCursor( X360AvatarAnimation.LoadStock( X360AvatarStockAnim.Wave ), 2, X360AvatarAnimPlayMode.Loop );
+    X360AvatarAnimCursor kept = create();
+    GC.Collect();
+    GC.WaitForPendingFinalizers();
+    kept.Update( 1.25f );
+    Assert.Equal( 0.5f, kept.Time() );
   }  // CursorsWrapWhenLoopingAndStopWhenPlayedOnce()
 
   [Fact]

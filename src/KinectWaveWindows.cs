@@ -25,12 +25,12 @@ public struct KinectWavePlayerState
   /// </summary>
   public bool LeftHandLastMotionToLeft
   {
-    get { return (this._LeftHandLastMotionToLeft != 0) ? true : false; }
+    get { return this._LeftHandLastMotionToLeft != 0; }
   }  // LeftHandLastMotionToLeft
 
   public bool RightHandLastMotionToLeft
   {
-    get { return (this._RightHandLastMotionToLeft != 0) ? true : false; }
+    get { return this._RightHandLastMotionToLeft != 0; }
   }  // RightHandLastMotionToLeft
 };  // struct KinectWavePlayerState
 

@@ -56,7 +56,7 @@ public sealed class KinectGesture
   [ WrapperlessIcall ]
   private extern static bool Load_INTERNAL( string visualDbPath, UInt32[] digest );
 
-  /// Start a gesture using a loaded visal gesture architecture.
+  /// Start a gesture using a loaded visual gesture architecture.
   public static void Start()
   {
     // Load must have succeeded; a false return from the native load also blocks Start.
@@ -102,7 +102,7 @@ public sealed class KinectGesture
 
   [MethodImpl( MethodImplOptions.InternalCall )]
   [ WrapperlessIcall ]
-  public extern static void SetActiveSkeletons( UInt32 trackingId1, UInt32 trackindId2 );
+  public extern static void SetActiveSkeletons( UInt32 trackingId1, UInt32 trackingId2 );
 
   [MethodImpl( MethodImplOptions.InternalCall )]
   [ WrapperlessIcall ]
